@@ -1,0 +1,10 @@
+/// <summary>
+/// Values count from 0 in declaration order. Reordering changes them.
+/// </summary>
+public enum GameEnvironment
+{
+    Desert,
+    Vigan,
+    Urban,
+    Kubo
+}

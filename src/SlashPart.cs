@@ -1,0 +1,9 @@
+/// <summary>
+/// There is one part per matching IPlayer property: Slash, Sparks, Linger.
+/// </summary>
+public enum SlashPart
+{
+    Slash,
+    Sparks,
+    Linger
+}
