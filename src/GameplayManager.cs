@@ -148,6 +148,7 @@ public class GameplayManager : MonoBehaviour
         CrossViewCamera.SetActive(true);
         NormalViewCamera.SetActive(false);
       }
+      ScreenTouchController.Instance.isCrosswise = CrossViewCamera.activeSelf;
     }
 
     IEnumerator DelaySpawn()
@@ -459,17 +460,18 @@ public class GameplayManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaves IsGameOver and IsTutorial as they are. Pooled enemies are reset where they are and
-    /// are not moved back to enemyDeadHolder. Setting GameCoin fires onChangeGameCoin.
+    /// Leaves IsGameOver and IsTutorial as they are. Every enemy on the field is reset and moved back
+    /// to enemyDeadHolder. Setting GameCoin fires onChangeGameCoin.
     /// </summary>
     public void ResetAll()
     {               
         PlayerCharacter.Instance.ResetPosition();
         PlayerCharacter.Instance.IsAlive = true;
 
-        foreach (Transform enemy in enemyParentHolder)
+        // Backwards by index, since each reset moves the enemy out of enemyParentHolder.
+        for (int i = enemyParentHolder.childCount - 1; i >= 0; i--)
         {
-            enemy.GetComponent<EnemyController>().ResetPosition();
+            enemyParentHolder.GetChild(i).GetComponent<EnemyController>().ResetPosition();
         }
 
         timeCounter = 0;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameCore;
+using static GameCore;
 
 /// <summary>
 /// Each item holds one element's three effect objects; all three must be assigned or hiding fails.

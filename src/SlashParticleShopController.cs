@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using GameCore;
+using static GameCore;
 
 public class SlashParticleShopController : MonoBehaviour
 {
