@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using DarkTonic.MasterAudio;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -86,7 +87,7 @@ namespace Example
                 var shown = string.Join(", ", holder.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => Describe(t.gameObject)));
                 o.AppendFormat("panel {0}: {1}\n", holder.name.Replace("Holder", ""), shown);
             }
-            foreach (var text in scene.texts.Where(t => t.gameObject.activeInHierarchy && t.transform.parent.gameObject.activeSelf && new[] { "SwipePrompt", "Notification", "Username", "FriendBeatenText" }.Contains(t.name)))
+            foreach (var text in scene.texts.Where(t => t.gameObject.activeInHierarchy && t.text != "" && new[] { "SwipePrompt", "Notification", "Username", "FriendBeatenText" }.Contains(t.name)))
                 o.AppendFormat("{0}: {1}\n", text.name, text.text);
             foreach (Transform row in scene.scoreList)
                 o.AppendFormat("  row {0} {1} {2}{3}\n", Find(row, "FriendRank"), Find(row, "FriendName"), Find(row, "FriendScore"), row.GetComponent<Image>().color.r < 0.5f ? "  <- you" : "");
@@ -101,8 +102,9 @@ namespace Example
                 Math.Atan2(hero.transform.localRotation.y, hero.transform.localRotation.w) * 360 / Math.PI, ScreenTouchController.Instance.currentSwordElongationController.sword.localScale.z,
                 ring.enabled ? ring.sprite?.name : "hidden");
             var env = EnvironmentController.Instance;
-            o.AppendFormat("scenery: {0}, skybox {1}, rain {2}, rain sound {3}, camera {4} ({5})\n", env.gameEnvironment, RenderSettings.skybox?.name, scene.rain.activeSelf ? "on" : "off",
-                env.rainAudio.enabled ? "on" : "off", scene.cameraRig.localPosition, scene.crossCamera.activeSelf ? "crosswise" : "normal");
+            o.AppendFormat("scenery: {0}, skybox {1}, rain {2}, rain sound {3}, camera {4} ({5}), title flames {6}\n", env.gameEnvironment, RenderSettings.skybox?.name, scene.rain.activeSelf ? "on" : "off",
+                env.rainAudio.enabled ? "on" : "off", scene.cameraRig.localPosition, scene.crossCamera.activeSelf ? "crosswise" : "normal", MenuController.Instance.redflames.gameObject.activeSelf ? "on" : "off");
+            o.AppendFormat("sound: effects {0}, music {1}\n", MasterAudio.MixerMuted ? "muted" : "on", MasterAudio.PlaylistMuted ? "muted" : "playing");
             o.AppendFormat("state: score {0}, best {1}, coins {2}, round coins {3}, power {4:F1}, game over {5}, tutorial {6}, slow motion {7}\n", player.Score, player.BestScore, player.Coin,
                 GameplayManager.GameCoin, PowerupController.Instance.powerBar.fillAmount, GameplayManager.IsGameOver, GameplayManager.IsTutorial, GameCore.IsSlowMotion);
             return o.ToString();

@@ -242,6 +242,7 @@ namespace Example
             hud.coinText = Label("Coins", hudHolder.transform);
             var power = Obj("Powerup", canvas).AddComponent<PowerupController>();
             power.powerBar = Picture("PowerBar", hudHolder.transform);
+            power.powerBar.fillAmount = 0;
             power.killsToFill = 10;
             power.slamDuration = 1.5f;
             power.superEffect = superEffect;

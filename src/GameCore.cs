@@ -1,32 +1,18 @@
 /// <summary>
-/// The game's shared state: slow motion, and the player's data and the sound settings, each made at its
-/// first use.
+/// The game's shared state: slow motion, and the player's data and the sound settings, both made at the
+/// first use of GameCore, when the settings' constructor applies the stored switches to the sound.
 /// </summary>
 public static class GameCore
 {
-    private static IPlayer player;
-    private static IGameSettings gameSettings;
-
     public static bool IsSlowMotion { get; set; }
 
-    public static IPlayer Player
-    {
-        get
-        {
-            if (player == null)
-                player = new PlayerData();
-            return player;
-        }
-    }
+    public static IPlayer Player { get; private set; }
 
-    public static IGameSettings GameSettings
+    public static IGameSettings GameSettings { get; private set; }
+
+    static GameCore()
     {
-        get
-        {
-            // Made on first use, when its constructor applies the stored switches to the sound.
-            if (gameSettings == null)
-                gameSettings = new global::GameSettings();
-            return gameSettings;
-        }
+        Player = new PlayerData();
+        GameSettings = new global::GameSettings();
     }
 }

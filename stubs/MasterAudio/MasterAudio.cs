@@ -31,7 +31,7 @@ namespace DarkTonic.MasterAudio
         public static void UnmutePlaylist()
         {
             PlaylistMuted = false;
-            Console.WriteLine("[playlist] " + (CurrentPlaylist ?? "") + " playing");
+            if (CurrentPlaylist != null) Console.WriteLine("[playlist] " + CurrentPlaylist + " playing");
         }
     }
 }

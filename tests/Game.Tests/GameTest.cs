@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using DarkTonic.MasterAudio;
 using Example;
 using UnityEngine;
@@ -72,6 +73,17 @@ namespace Game.Tests
             var list = new System.Collections.Generic.List<EnemyController>();
             foreach (Transform t in scene.enemyParentHolder) list.Add(t.GetComponent<EnemyController>());
             return list.ToArray();
+        }
+
+        protected EnemyController WaitForEnemyInRange(float seconds = 15)
+        {
+            for (float t = 0; t < seconds; t += 0.05f)
+            {
+                var closest = Field().Where(e => e.IsAlive).OrderBy(e => e.transform.localPosition.magnitude).FirstOrDefault();
+                if (closest != null && GameplayManager.Instance.IsInRange(closest.transform)) return closest;
+                runner.Wait(0.05f);
+            }
+            throw new Xunit.Sdk.XunitException("no enemy came in range");
         }
 
         public void Dispose()

@@ -6,17 +6,6 @@ namespace Game.Tests
 {
     public class RoundTests : GameTest
     {
-        EnemyController WaitForEnemyInRange(float seconds = 15)
-        {
-            for (float t = 0; t < seconds; t += 0.05f)
-            {
-                var closest = Field().Where(e => e.IsAlive).OrderBy(e => e.transform.localPosition.magnitude).FirstOrDefault();
-                if (closest != null && GameplayManager.Instance.IsInRange(closest.transform)) return closest;
-                runner.Wait(0.05f);
-            }
-            throw new Xunit.Sdk.XunitException("no enemy came in range");
-        }
-
         [Fact]
         public void StartSlidesTheTitleInAfterTheSlashDelayOverTheIntroCloseUp()
         {
