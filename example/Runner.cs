@@ -96,6 +96,10 @@ namespace Example
                 var e = enemy.GetComponent<EnemyController>();
                 o.AppendFormat(CultureInfo.InvariantCulture, "enemy {0} {1} at {2:F2}{3}\n", e.name, e.characterDirection, Vector3.Distance(enemy.localPosition, Vector3.zero), e.IsAlive ? "" : " (dead)");
             }
+            var effects = EngineHost.Roots.SelectMany(g => g.SelfAndDescendants()).Where(g => g.activeInHierarchy && (g.name.EndsWith("Part") || g.name.EndsWith("Impact")));
+            if (effects.Any()) o.AppendFormat("effects: {0}\n", string.Join(", ", effects.Select(g => g.transform.parent.parent.name + "/" + g.name)));
+            if (ShopPandayAnimator.Instance != null && scene.shopHolder.activeSelf)
+                o.AppendFormat("shop hero: {0}\n", (HeroAnimationType)ShopPandayAnimator.Instance.animator.GetInteger("animation"));
             var hero = PlayerCharacter.Instance;
             var ring = GameplayManager.Instance.rangeSpriteRenderer;
             o.AppendFormat("hero: {0} {1}, facing {2:F0}, sword {3:F2}, ring {4}\n", hero.animator.gameObject.name, (HeroAnimationType)hero.animator.GetInteger("animation"),

@@ -131,7 +131,7 @@ namespace Example
                 enemy.enemyDeadHolder = enemyDeadHolder;
                 enemy.coinParticle = Effect("CoinEffect", enemy.transform);
                 enemy.bloodParticle = Effect("BloodEffect", enemy.transform);
-                var impact = Obj("Impact", enemy.transform).AddComponent<ImpactParticleController>();
+                var impact = Obj("ImpactEffects", enemy.transform).AddComponent<ImpactParticleController>();
                 var particles = new List<GameObject>();
                 for (var e = SlashElement.Fire; e <= SlashElement.Storm; e++) particles.Add(Effect(e + "Impact", impact.transform));
                 impact.impactElementParticles = particles.ToArray();
