@@ -83,7 +83,7 @@ namespace Example
             o.AppendFormat(CultureInfo.InvariantCulture, "--- at {0:F2} s\n", Time.time);
             foreach (var holder in new[] { scene.titleHolder, scene.menuHolder, scene.hudHolder, scene.gameOverHolder, scene.settingsPanel, scene.shopHolder, scene.leaderboardHolder, scene.tutorialCanvas })
             {
-                if (!holder.activeInHierarchy) continue;
+                if (!holder.activeInHierarchy || holder.transform.localPosition.x <= -900) continue;
                 var shown = string.Join(", ", holder.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => Describe(t.gameObject)));
                 o.AppendFormat("panel {0}: {1}\n", holder.name.Replace("Holder", ""), shown);
             }
@@ -100,6 +100,9 @@ namespace Example
             if (effects.Any()) o.AppendFormat("effects: {0}\n", string.Join(", ", effects.Select(g => g.transform.parent.parent.name + "/" + g.name)));
             if (ShopPandayAnimator.Instance != null && scene.shopHolder.activeSelf)
                 o.AppendFormat("shop hero: {0}\n", (HeroAnimationType)ShopPandayAnimator.Instance.animator.GetInteger("animation"));
+            var fb = scene.facebook;
+            o.AppendFormat("facebook: {0}, picture {1}, black background {2}, friend beaten popup {3}\n", fb.LogOutButton.activeSelf ? "log out button" : "log in button",
+                fb.ProfilePic.sprite?.name, fb.BlackBG.activeSelf ? "on" : "off", fb.FriendBeatenPopUp.activeSelf ? "on" : "off");
             var hero = PlayerCharacter.Instance;
             var ring = GameplayManager.Instance.rangeSpriteRenderer;
             o.AppendFormat("hero: {0} {1}, facing {2:F0}, sword {3:F2}, ring {4}\n", hero.animator.gameObject.name, (HeroAnimationType)hero.animator.GetInteger("animation"),

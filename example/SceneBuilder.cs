@@ -16,6 +16,7 @@ namespace Example
         public GameObject shopHolder, leaderboardHolder, tutorialCanvas, rain, superEffect;
         public Transform enemyParentHolder, enemyDeadHolder, cameraRig, scoreList;
         public Text swipeText, notification, username;
+        public FacebookShareController facebook;
         public List<Text> texts = new List<Text>();
 
         GameObject Obj(string name, Transform parent, bool active = true)
@@ -299,7 +300,7 @@ namespace Example
 
         void CreateLeaderboard(Transform canvas)
         {
-            var fb = Obj("Leaderboard", canvas).AddComponent<FacebookShareController>();
+            var fb = facebook = Obj("Leaderboard", canvas).AddComponent<FacebookShareController>();
             leaderboardHolder = fb.leaderboardHolder = Obj("LeaderboardHolder", fb.transform, false);
             var l = leaderboardHolder.transform;
             fb.BlackBG = Obj("BlackBG", canvas, false);

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK: FB answers from its own memory (a local player, scores, uploads) and calls back at once.
+// Stand-in for the Facebook SDK: FB answers from its own memory (a local player, scores, uploads) and calls back on the next frame.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -65,7 +65,32 @@ namespace Facebook.Unity
         internal static readonly List<byte[]> photos = new List<byte[]>();
         static int posts;
 
+        static UnityEngine.GameObject runner;
+        static readonly List<Action> pending = new List<Action>();
+
         public static bool IsLoggedIn { get { return userId != null; } }
+
+        /// <summary>Answers come back on the next frame, as the SDK's do, through a hidden behaviour.</summary>
+        static void Later(Action answer)
+        {
+            if (runner == null)
+            {
+                pending.Clear();
+                runner = new UnityEngine.GameObject("[FB]");
+                runner.AddComponent<Answers>();
+            }
+            pending.Add(answer);
+        }
+
+        class Answers : UnityEngine.MonoBehaviour
+        {
+            void Update()
+            {
+                var due = pending.ToArray();
+                pending.Clear();
+                foreach (var answer in due) answer();
+            }
+        }
 
         static string Env(string name, string fallback)
         {
@@ -78,7 +103,7 @@ namespace Facebook.Unity
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
         {
             Console.WriteLine("[fb] initialized");
-            if (onInitComplete != null) onInitComplete();
+            if (onInitComplete != null) Later(() => onInitComplete());
         }
 
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
@@ -89,7 +114,7 @@ namespace Facebook.Unity
             var token = new AccessToken("stand-in-token-" + userId, userId);
             var result = Result.Success(new Dictionary<string, object> { { "user_id", userId }, { "access_token", token.TokenString } });
             result.AccessToken = token;
-            if (callback != null) callback(result);
+            if (callback != null) Later(() => callback(result));
         }
 
         public static void LogOut()
@@ -102,7 +127,7 @@ namespace Facebook.Unity
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, object formData = null)
         {
             var result = Graph(query ?? "", method, formData);
-            if (callback != null) callback(result);
+            if (callback != null) Later(() => callback(result));
         }
 
         static Result Graph(string query, HttpMethod method, object formData)
@@ -120,8 +145,9 @@ namespace Facebook.Unity
             if (method == HttpMethod.GET && parts.Length == 2 && parts[1] == "picture" && parts[0] != "")
             {
                 if (parts[0] == "me" && !IsLoggedIn) return Failure(path, "not logged in");
-                var picture = Result.Success(new Dictionary<string, object> { { "id", parts[0] == "me" ? userId : parts[0] } });
-                picture.Texture = new UnityEngine.Texture2D(128, 128);
+                var id = parts[0] == "me" ? userId : parts[0];
+                var picture = Result.Success(new Dictionary<string, object> { { "id", id } });
+                picture.Texture = new UnityEngine.Texture2D(128, 128) { name = "picture of " + id };
                 return picture;
             }
             if (method == HttpMethod.POST && path == "me/scores")
@@ -187,7 +213,7 @@ namespace Facebook.Unity
             var result = Result.Success(new Dictionary<string, object> { { "url", url } });
             result.Url = url;
             result.TargetUrl = url;
-            if (callback != null) callback(result);
+            if (callback != null) Later(() => callback(result));
         }
 
         public static void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription, Uri picture, string mediaSource, FacebookDelegate<IShareResult> callback)
@@ -196,7 +222,7 @@ namespace Facebook.Unity
             Console.WriteLine("[fb] shared " + link);
             var result = Result.Success(new Dictionary<string, object> { { "id", postId } });
             result.PostId = postId;
-            if (callback != null) callback(result);
+            if (callback != null) Later(() => callback(result));
         }
 
         public static class Mobile
@@ -205,7 +231,7 @@ namespace Facebook.Unity
             {
                 Console.WriteLine("[fb] invite sent " + appLinkUrl);
                 var result = Result.Success(new Dictionary<string, object> { { "didComplete", true } });
-                if (callback != null) callback(result);
+                if (callback != null) Later(() => callback(result));
             }
         }
     }

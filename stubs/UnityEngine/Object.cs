@@ -34,8 +34,8 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            if (original is GameObject go) return go.Clone(null);
-            if (original is Component c) return c.gameObject.Clone(null).GetComponent(c.GetType());
+            if (original is GameObject go) return go.Clone();
+            if (original is Component c) return c.gameObject.Clone().GetComponent(c.GetType());
             throw new ArgumentException("Instantiate takes a GameObject or a Component");
         }
 
@@ -97,13 +97,12 @@ namespace UnityEngine
         }
 
         /// <summary>A deep copy with children and components; references inside the copy point into the copy.</summary>
-        internal GameObject Clone(Transform parent)
+        internal GameObject Clone()
         {
             var map = new Dictionary<object, object>();
             var copy = CloneTree(map);
             foreach (var pair in map)
-                if (pair.Key is Component src) RemapFields(src, (Component)pair.Value, map);
-            if (parent != null) copy.transform.SetParent(parent, false);
+                if (pair.Key is Component src && !(src is Transform)) RemapFields(src, (Component)pair.Value, map);
             foreach (var g in copy.SelfAndDescendants())
                 if (g.activeInHierarchy) EngineHost.HierarchyChanged(g, true, false);
             return copy;
@@ -133,9 +132,11 @@ namespace UnityEngine
             return copy;
         }
 
+        /// <summary>The script's own fields; a behaviour's engine state stays new but for enabled.</summary>
         static void RemapFields(Component src, Component dst, Dictionary<object, object> map)
         {
-            for (var t = src.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+            if (src is Behaviour b) ((Behaviour)dst).enabled = b.enabled;
+            for (var t = src.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                 {
                     var v = f.GetValue(src);

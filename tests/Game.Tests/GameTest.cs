@@ -36,6 +36,7 @@ namespace Game.Tests
             GameCore.IsSlowMotion = false;
             MasterAudio.MixerMuted = false;
             MasterAudio.UnmutePlaylist();
+            Facebook.Unity.FB.LogOut();
             UnityEngine.Random.InitState(7);
         }
 
@@ -86,7 +87,7 @@ namespace Game.Tests
             throw new Xunit.Sdk.XunitException("no enemy came in range");
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Console.SetOut(console);
             Assert.Empty(EngineHost.Exceptions);
