@@ -27,7 +27,6 @@ namespace UnityEngine
         /// <summary>Runs one frame: Start where due, Update, coroutines, LateUpdate, end of frame, destroys.</summary>
         public static void Step(float deltaTime)
         {
-            Time.unscaledDeltaTime = deltaTime;
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.frameCount++;
@@ -190,7 +189,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale = 1;

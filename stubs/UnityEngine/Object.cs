@@ -20,7 +20,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
 
         /// <summary>Deferred to the end of the frame, as the engine does.</summary>
         public static void Destroy(Object obj)
