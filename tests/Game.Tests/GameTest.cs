@@ -30,6 +30,7 @@ namespace Game.Tests
         /// <summary>A new start of the game: the scene cleared, PlayerPrefs read from their file.</summary>
         protected void Restart()
         {
+            GameCore.Player.Score = 0;   // the round's score lives in the static player data, as it does for one run of the game
             EngineHost.Reset();
             GameplayManager.IsGameOver = true;
             GameplayManager.IsTutorial = true;
