@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using DarkTonic.MasterAudio;
@@ -61,6 +62,19 @@ namespace Game.Tests
                 runner.Swipe(direction);
             }
             Assert.False(GameplayManager.IsTutorial);
+        }
+
+        /// <summary>The example's program started as a user starts it, with these options and commands on its input.</summary>
+        protected string RunExample(string commands, string options = "")
+        {
+            var start = new ProcessStartInfo("dotnet", "\"" + typeof(Runner).Assembly.Location + "\" " + options) { RedirectStandardInput = true, RedirectStandardOutput = true };
+            start.Environment["UNITY_PERSISTENT_DATA_PATH"] = dataPath;
+            using (var example = Process.Start(start))
+            {
+                example.StandardInput.Write(commands);
+                example.StandardInput.Close();
+                return example.StandardOutput.ReadToEnd();
+            }
         }
 
         protected string Printed()

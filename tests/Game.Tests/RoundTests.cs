@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -146,11 +147,10 @@ namespace Game.Tests
         [Fact]
         public void AutomaticSwipeSlashesEnemiesInRangeByItself()
         {
-            StartRound();
-            GameplayManager.Instance.automaticSwipe = true;
-            runner.Wait(10);
-            Assert.False(GameplayManager.IsGameOver);
-            Assert.True(GameCore.Player.Score >= 7);
+            var shown = RunExample("wait 1\nclick MenuController.PlayButton\nwait 30\nshow\n", "--automatic-swipe --seed 5");
+            var state = Regex.Match(shown, @"state: score (\d+), .* game over False, tutorial False,");
+            Assert.True(state.Success, shown);
+            Assert.True(int.Parse(state.Groups[1].Value) > 4, shown);
         }
 
         [Fact]

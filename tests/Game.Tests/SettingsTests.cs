@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using DarkTonic.MasterAudio;
 using UnityEngine;
 using Xunit;
@@ -46,19 +45,8 @@ namespace Game.Tests
         [Fact]
         public void TheSwitchesHoldAfterARestartOfTheExample()
         {
-            string Run(string commands)
-            {
-                var start = new ProcessStartInfo("dotnet", typeof(Example.Runner).Assembly.Location) { RedirectStandardInput = true, RedirectStandardOutput = true };
-                start.Environment["UNITY_PERSISTENT_DATA_PATH"] = dataPath;
-                using (var example = Process.Start(start))
-                {
-                    example.StandardInput.Write(commands);
-                    example.StandardInput.Close();
-                    return example.StandardOutput.ReadToEnd();
-                }
-            }
-            Run("click SettingsController.ShowSettings\nclick SettingsController.SFXButton\nclick SettingsController.MusicButton\n");
-            var again = Run("click SettingsController.ShowSettings\nshow\n");
+            RunExample("click SettingsController.ShowSettings\nclick SettingsController.SFXButton\nclick SettingsController.MusicButton\n");
+            var again = RunExample("click SettingsController.ShowSettings\nshow\n");
             Assert.Contains("SfxButton \"SFX OFF\", MusicButton \"MUSIC OFF\"", again);
             Assert.Contains("sound: effects muted, music muted", again);
         }
