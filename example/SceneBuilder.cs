@@ -223,10 +223,13 @@ namespace Example
             var flameCamera = Obj("TitleFlameCamera", canvas, false);
             flameCamera.AddComponent<Camera>();
             var viewport = flameCamera.AddComponent<UIViewport>();
+            // The canvas's own camera: orthographic, one canvas unit a screen pixel, centred on the canvas.
+            viewport.sourceCamera = Obj("UICamera", canvas).AddComponent<Camera>();
+            viewport.sourceCamera.orthographicSize = Screen.height / 2f;
             viewport.topLeft = Obj("FlameTopLeft", titleHolder.transform).transform;
-            viewport.topLeft.localPosition = new Vector3(-2, 1, 0);
+            viewport.topLeft.localPosition = new Vector3(-300, 150, 0);
             viewport.bottomRight = Obj("FlameBottomRight", titleHolder.transform).transform;
-            viewport.bottomRight.localPosition = new Vector3(2, -1, 0);
+            viewport.bottomRight.localPosition = new Vector3(300, -150, 0);
             title.TitleFlameCamera = flameCamera;
 
             var menu = Obj("Menu", canvas).AddComponent<MenuController>();

@@ -20,7 +20,9 @@ namespace Game.Tests
             Assert.Equal(400, scene.titleHolder.transform.localPosition.y, 3);
             Assert.True(MenuController.Instance.redflames.gameObject.activeSelf);
             var flameCamera = TitlePanel.Instance.TitleFlameCamera.GetComponent<Camera>();
-            Assert.True(flameCamera.enabled && flameCamera.rect != new Rect(0, 0, 1, 1));
+            var rect = flameCamera.rect;
+            Assert.True(flameCamera.enabled && rect.width > 0 && rect.height > 0, rect.ToString());
+            Assert.All(new[] { rect.x, rect.y, rect.x + rect.width, rect.y + rect.height }, v => Assert.InRange(v, 0, 1));
 
             var env = EnvironmentController.Instance;
             Assert.Single(env.environments, e => e.activeSelf);
