@@ -109,8 +109,9 @@ namespace Example
                 Math.Atan2(hero.transform.localRotation.y, hero.transform.localRotation.w) * 360 / Math.PI, ScreenTouchController.Instance.currentSwordElongationController.sword.localScale.z,
                 ring.enabled ? ring.sprite?.name : "hidden");
             var env = EnvironmentController.Instance;
-            o.AppendFormat("scenery: {0}, skybox {1}, rain {2}, rain sound {3}, camera {4} ({5}), title flames {6}\n", env.gameEnvironment, RenderSettings.skybox?.name, scene.rain.activeSelf ? "on" : "off",
-                env.rainAudio.enabled ? "on" : "off", scene.cameraRig.localPosition, scene.crossCamera.activeSelf ? "crosswise" : "normal", MenuController.Instance.redflames.gameObject.activeSelf ? "on" : "off");
+            o.AppendFormat("scenery: {0}, skybox {1}, rain {2}, rain sound {3}, camera {4} pitch {7:F0} ({5}), title flames {6}\n", env.gameEnvironment, RenderSettings.skybox?.name, scene.rain.activeSelf ? "on" : "off",
+                env.rainAudio.enabled ? "on" : "off", scene.cameraRig.localPosition, scene.crossCamera.activeSelf ? "crosswise" : "normal", MenuController.Instance.redflames.gameObject.activeSelf ? "on" : "off",
+                Math.Atan2(scene.cameraRig.localRotation.x, scene.cameraRig.localRotation.w) * 360 / Math.PI);
             o.AppendFormat("sound: effects {0}, music {1}\n", MasterAudio.MixerMuted ? "muted" : "on", MasterAudio.PlaylistMuted ? "muted" : "playing");
             o.AppendFormat("state: score {0}, best {1}, coins {2}, round coins {3}, power {4:F1}, game over {5}, tutorial {6}, slow motion {7}\n", player.Score, player.BestScore, player.Coin,
                 GameplayManager.GameCoin, PowerupController.Instance.powerBar.fillAmount, GameplayManager.IsGameOver, GameplayManager.IsTutorial, GameCore.IsSlowMotion);

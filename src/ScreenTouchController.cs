@@ -112,7 +112,7 @@ public class ScreenTouchController : MonoBehaviour
     void StartTweenToOriginalPosition()
     {
         transform.DOLocalMove(originalPosition, zoomOutDuration);
-        transform.DORotate(new Vector3(originalRotation.x, originalRotation.y, originalRotation.z), zoomOutDuration).OnComplete(TweenToOriginalPositionComplete);
+        transform.DORotateQuaternion(originalRotation, zoomOutDuration).OnComplete(TweenToOriginalPositionComplete);
     }
 
     void TweenToOriginalPositionComplete()

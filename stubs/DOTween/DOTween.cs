@@ -91,10 +91,10 @@ namespace DG.Tweening
         public static Tween DOLocalMoveX(this Transform t, float endValue, float duration) { return Move(t, duration, p => new Vector3(endValue, p.y, p.z)); }
         public static Tween DOLocalMoveY(this Transform t, float endValue, float duration) { return Move(t, duration, p => new Vector3(p.x, endValue, p.z)); }
 
-        public static Tween DORotate(this Transform t, Vector3 endValue, float duration)
+        public static Tween DORotateQuaternion(this Transform t, Quaternion endValue, float duration)
         {
-            Quaternion from = Quaternion.identity, end = Quaternion.Euler(endValue);
-            return DOTween.Add(t, duration, () => from = t.rotation, k => t.rotation = Quaternion.Slerp(from, end, k));
+            Quaternion from = Quaternion.identity;
+            return DOTween.Add(t, duration, () => from = t.rotation, k => t.rotation = Quaternion.Slerp(from, endValue, k));
         }
 
         public static Tween DOScale(this Transform t, Vector3 endValue, float duration)

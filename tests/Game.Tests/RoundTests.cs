@@ -57,6 +57,7 @@ namespace Game.Tests
             runner.Wait(1.5f);
             var sword = ScreenTouchController.Instance.currentSwordElongationController;
             Assert.Equal(ScreenTouchController.Instance.originalPosition, scene.cameraRig.localPosition);
+            Assert.Equal(ScreenTouchController.Instance.originalRotation.x, scene.cameraRig.localRotation.x, 3);
             Assert.Equal(sword.longScale, sword.sword.localScale);
             Assert.Contains("sfx_swordstretch", Printed());
             Assert.True(GameplayManager.Instance.rangeSpriteRenderer.enabled && scene.hudHolder.activeSelf);
