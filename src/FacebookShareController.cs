@@ -732,6 +732,11 @@ public class FacebookShareController : MonoBehaviour
         {
             DownloadHighscores();
         }
+        else
+        {
+            StartCoroutine(ShowNotification("ERROR ON UPLOADING SCORE , PLEASE CHECK YOUR INTERNET CONNECTION AND TRY AGAIN"));
+            DownloadHighscores();
+        }
     }
     public void DownloadHighscores()
     {

@@ -78,13 +78,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnUnreachableServerShowsTheErrorNotification()
+        public void AnUnreachableServerShowsTheErrorNotification_OnDownloadAndOnUpload()
         {
             server.Stop();
             runner.Click("FacebookShareController.Show");
             runner.Wait(0.5f);
             Assert.Empty(Rows());
             Assert.StartsWith("ERROR ON DOWNLOADING SCORE", scene.notification.text);
+
+            GameCore.Player.Score = 5;
+            runner.Click("FacebookShareController.FBLoginButton");
+            runner.Wait(5);
+            runner.Click("FacebookShareController.DisplayWorldwideScoresButton");
+            runner.Wait(0.5f);
+            Assert.StartsWith("ERROR ON UPLOADING SCORE", scene.notification.text);
+            Assert.False(scene.facebook.LoadingIcon.activeSelf);
         }
 
         [Fact]
