@@ -135,6 +135,7 @@ public class FacebookShareController : MonoBehaviour
     {
         if (result.Error != null)
         {
+            StartCoroutine(ShowNotification("ERROR ON LOGGING IN TO FB , PLEASE CHECK YOUR INTERNET CONNECTION AND TRY AGAIN"));
         }
         else
         {
@@ -365,7 +366,7 @@ public class FacebookShareController : MonoBehaviour
                     }
                     else
                     {
-                        Debug.Log(result.Error);
+                        Debug.Log(pictureResult.Error);
                     }
                 }, null);
 
@@ -550,6 +551,7 @@ public class FacebookShareController : MonoBehaviour
         if (result.Error != null)
         {
             Debug.Log(result.Error);
+            StartCoroutine(ShowNotification("SHARING OF SCREENSHOT FAILED."));
         }
         else
         {
@@ -575,6 +577,7 @@ public class FacebookShareController : MonoBehaviour
             screenTexture.Apply();
 
             byte[] dataToSave = screenTexture.EncodeToPNG();
+            Destroy(screenTexture);
             string destination = Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
             File.WriteAllBytes(destination, dataToSave);
 

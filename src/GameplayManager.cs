@@ -299,7 +299,7 @@ public class GameplayManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs the full kill reward, including score and coin roll, for every child that has an
+    /// Runs the full kill reward, including score and coin roll, for every child that has a living
     /// EnemyController.
     /// </summary>
     public void KillAllEnemies()
@@ -307,7 +307,7 @@ public class GameplayManager : MonoBehaviour
         foreach (Transform childEnemy in enemyParentHolder)
         {
             EnemyController ec = childEnemy.GetComponent<EnemyController>();
-            if (ec != null)
+            if (ec != null && ec.IsAlive)
             {
                 KillEnemyPerks(ec);
             }

@@ -19,6 +19,7 @@ public class ShopController : MonoBehaviour
     public float tweenSpeed;
     public Ease ease;
     float hidePosition, showPosition;
+    bool isGoingBack;
 
     private void Awake()
     {
@@ -80,6 +81,10 @@ public class ShopController : MonoBehaviour
 
     public void OnBackClick()
     {
+        // A back press while the shop is already going back is dropped.
+        if (isGoingBack)
+            return;
+        isGoingBack = true;
         StartCoroutine(OnBackClickDelay());
     }
 
@@ -134,6 +139,7 @@ public class ShopController : MonoBehaviour
     public void OnCompleteHide()
     {
         ShopObject.SetActive(false);
+        isGoingBack = false;
     }
 
     // Update is called once per frame

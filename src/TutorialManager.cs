@@ -44,8 +44,8 @@ public class TutorialManager : MonoBehaviour
     {
         hand.gameObject.SetActive(true);
         swipeText.gameObject.SetActive(true);
-        swipeText.text = string.Format("Swipe {0}", swipeDirection);
         swipeDirection = SwipeDirection.LEFT;
+        swipeText.text = string.Format("Swipe {0}", swipeDirection);
         hand.localPosition = swipeLeftFrom;
         // OnComplete calls this method again, which snaps the hand back and loops. The string id
         // lets the next step kill this loop.
