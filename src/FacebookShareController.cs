@@ -262,7 +262,6 @@ public class FacebookShareController : MonoBehaviour
         string title = "Checkout my HighestScore on Juan Slash Man!";
         string caption = "I just got a highscore of " + GameCore.Player.BestScore.ToString() + " Try and beat that!";
         string description = "Check out this game!";
-        string photo = "http://images.example/score.jpg";
         FB.FeedShare(string.Empty, new System.Uri(link), title, caption, description, new System.Uri("http://images.example/share.jpg"), string.Empty, ShareCallback);
     }
     void ShareCallback(IResult result)
@@ -307,7 +306,7 @@ public class FacebookShareController : MonoBehaviour
         int Rank = 0;
         if (!string.IsNullOrEmpty(result.RawResult))
         {
-            var dict = Json.Deserialize(result.RawResult.ToString()) as IDictionary;
+            var dict = Json.Deserialize(result.RawResult) as IDictionary;
             scorelist = (List<System.Object>)dict["data"];
 
             bool ShowFriendBeatenPopUp = false;
@@ -317,7 +316,7 @@ public class FacebookShareController : MonoBehaviour
             {
                 var entry = (Dictionary<string, System.Object>)score;
                 var user = (Dictionary<string, System.Object>)entry["user"];
-                GameObject UserName = Instantiate(ScoreEntry) as GameObject;
+                GameObject UserName = Instantiate(ScoreEntry);
                 UserName.transform.parent = ScoreScrollList.transform;
                 UserName.transform.localPosition = ScoreScrollList.transform.localPosition;
                 UserName.transform.localRotation = ScoreScrollList.transform.localRotation;
@@ -371,7 +370,7 @@ public class FacebookShareController : MonoBehaviour
                 }, null);
 
 
-                if (strfbid == FriendFBID1.text.ToString()) { UserName.GetComponent<Image>().color = new Color(0.439f, 0.439f, 0.439f, 1); //constant gray = 0.439 
+                if (strfbid == FriendFBID1.text) { UserName.GetComponent<Image>().color = new Color(0.439f, 0.439f, 0.439f, 1); //constant gray = 0.439 
 
                     if (PreviousRank == 0)
                     {
@@ -411,15 +410,14 @@ public class FacebookShareController : MonoBehaviour
 
     void GetFriendBeaten()
     {
-        int PreMovedRank = 0;
-        PreMovedRank = CurrentRank + 1;
+        int PreMovedRank = CurrentRank + 1;
 
         foreach (Transform child in ScoreScrollList.transform)
         {
             Transform FriendRank = child.transform.Find("FriendRank");
             Text FriendRank1 = FriendRank.gameObject.GetComponent<Text>();
 
-            string rankText = FriendRank1.text.ToString();
+            string rankText = FriendRank1.text;
             rankText = rankText.Substring(0, rankText.Length - 1);
 
             if (PreMovedRank == int.Parse(rankText)) {
@@ -427,16 +425,16 @@ public class FacebookShareController : MonoBehaviour
                 Transform FriendName = child.transform.Find("FriendName");
                 Text FriendName1 = FriendName.gameObject.GetComponent<Text>();
 
-                txtFriendBeaten.text = "YOU BEAT YOUR FRIEND " + FriendName1.text.ToString() + ".";
+                txtFriendBeaten.text = "YOU BEAT YOUR FRIEND " + FriendName1.text + ".";
 
                 Transform FriendFBID = child.transform.Find("FriendFBID");
                 Text FriendFBID1 = FriendFBID.gameObject.GetComponent<Text>();
 
-                print("ScoreFBID : " + FriendFBID1.text.ToString());
+                print("ScoreFBID : " + FriendFBID1.text);
 
                 FriendBeatenProfilePic.gameObject.SetActive(true);
 
-                FB.API("/" + FriendFBID1.text.ToString() + "/picture?type=square&height=128&width=128", HttpMethod.GET, delegate (IGraphResult pictureResult)
+                FB.API("/" + FriendFBID1.text + "/picture?type=square&height=128&width=128", HttpMethod.GET, delegate (IGraphResult pictureResult)
                 {
                     if (pictureResult.Texture != null)
                     {
@@ -499,7 +497,7 @@ public class FacebookShareController : MonoBehaviour
     {
         if (result.Error != null)
         {
-            Debug.Log(result.Error.ToString());
+            Debug.Log(result.Error);
 
             
             StartCoroutine(ShowNotification("ERROR ON UPLOADING SCORE , PLEASE CHECK YOUR INTERNET CONNECTION AND TRY AGAIN"));
@@ -515,7 +513,7 @@ public class FacebookShareController : MonoBehaviour
     {
         string queryString = "YOUR_FACEBOOK_USER_ID";
 
-        FB.API("/" + queryString.ToString() + "/picture?type=square&height=128&width=128", HttpMethod.GET, delegate (IGraphResult pictureResult)
+        FB.API("/" + queryString + "/picture?type=square&height=128&width=128", HttpMethod.GET, delegate (IGraphResult pictureResult)
         {
             if (pictureResult.Texture != null)
             {
@@ -595,7 +593,7 @@ public class FacebookShareController : MonoBehaviour
     {
         if (result.Error != null)
         {
-            Debug.Log(result.Error.ToString());
+            Debug.Log(result.Error);
 
             StartCoroutine(ShowNotification("SHARING OF SCREENSHOT FAILED."));
         }
@@ -648,7 +646,7 @@ public class FacebookShareController : MonoBehaviour
             {
                 return;
             }
-            GameObject UserName = Instantiate(ScoreEntry) as GameObject;
+            GameObject UserName = Instantiate(ScoreEntry);
             UserName.transform.parent = ScoreScrollList.transform;
             UserName.transform.localPosition = ScoreScrollList.transform.localPosition;
             UserName.transform.localRotation = ScoreScrollList.transform.localRotation;
@@ -667,12 +665,12 @@ public class FacebookShareController : MonoBehaviour
             Transform UserAvtarTransform = UserName.transform.Find("FriendAvatar");
             Image UserAvatar = UserAvtarTransform.gameObject.GetComponent<Image>();
             FriendRank1.text = (i + 1) + "."; 
-            string top100UserName = highscoresList[i].username.ToString();
+            string top100UserName = highscoresList[i].username;
             top100UserName = top100UserName.Replace("+", " ");
             FriendName1.text = top100UserName;
             FriendScore1.text = highscoresList[i].score.ToString();
 
-            FB.API("/"+highscoresList[i].fbid.ToString()+"/picture?type=square&height=128&width=128", HttpMethod.GET, delegate (IGraphResult pictureResult)
+            FB.API("/"+highscoresList[i].fbid+"/picture?type=square&height=128&width=128", HttpMethod.GET, delegate (IGraphResult pictureResult)
             {
                 if (pictureResult.Texture != null)
                 {

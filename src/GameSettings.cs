@@ -26,7 +26,7 @@ public class GameSettings : IGameSettings
         {
             sfx = PlayerPrefs.GetInt("SFX", 1);
             // Any stored value other than 1 reads as off.
-            return sfx == 1 ? true : false;
+            return sfx == 1;
         }
         set
         {
@@ -49,7 +49,7 @@ public class GameSettings : IGameSettings
         get
         {
             music = PlayerPrefs.GetInt("Music", 1);
-            return music == 1 ? true : false;
+            return music == 1;
         }
         set
         {
